@@ -45,6 +45,11 @@ public class RadioController : MonoBehaviour
 
     private void UpdateVolume()
     {
+        // Every ghost is silent unless in the current zone.
+        for (i = 0; i < ghost.Count; i++)
+        {
+            ghost[i].ghostAudioSource.volume = 0;
+        }
         //Find Ghost In Room
         if (currentGhostZone != null)
         {
@@ -55,7 +60,7 @@ public class RadioController : MonoBehaviour
         {
             for (i = 0; i < activeGhost.Count; i++)
             {
-                // Silences ghosts from the zone just left; otherwise they keep their last volume.
+                // Silences ghosts from the zone just left.
                 activeGhost[i].ghostAudioSource.volume = 0;
             }
             activeGhost = new List<GhostController>();

@@ -34,6 +34,11 @@ public class GameTests
         Assert.Equal(0, Ghost1.ghostAudioSource.volume);
         Game.Run("wait 0.9 -1");
         Assert.Equal(0.87, Ghost1.ghostAudioSource.volume, 0.01);
+        Game.Run("exit ghost1 zone");
+        Game.Run("wait 0.1");
+        Assert.Equal(0, Ghost1.ghostAudioSource.volume);
+        Game.Run("enter ghost1 zone");
+        Game.Run("wait 0.1");
         Game.Run("exit player zone");
         Game.Run("wait 0.1");
         Assert.Equal(0, Ghost1.ghostAudioSource.volume);
