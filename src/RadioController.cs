@@ -54,7 +54,7 @@ public class RadioController : MonoBehaviour
         if (currentGhostZone != null)
         {
             // Shares the zone's list, not a copy, so ghosts entering or leaving are seen at once.
-            activeGhost = (currentGhostZone.ghostInRoom);
+            activeGhost = currentGhostZone.ghostInRoom;
         }
         else if(activeGhost.Count != 0)
         {
